@@ -86,7 +86,7 @@ namespace Fixed_Player
         public void Change_State(string state)
         {
             IntPtr pHandle = GetCurrentProcess();
-            SetProcessWorkingSetSize(pHandle, -1, -1);
+            SetProcessWorkingSetSize(pHandle, (IntPtr)(-1), (IntPtr)(-1));
 
             if (state == "normal")
             {
@@ -116,6 +116,7 @@ namespace Fixed_Player
 
         // hover on mouse
         private bool mouse_entered = false;
+        private Timer timer1;
         private void timer1_Tick(object sender, EventArgs e)
         {
             Point formCoordinates = PointToClient(Cursor.Position);
@@ -156,7 +157,7 @@ namespace Fixed_Player
         {
             try
             {
-                WebClient client = new WebClient();
+                using WebClient client = new WebClient();
                 String content = client.DownloadString(new Uri("http://player-site.example/version.txt"));
                 if (content != version.ToString())
                 {
@@ -182,7 +183,8 @@ namespace Fixed_Player
                 webBrowser1.ObjectForScripting = this;
 
                 // poll mouse hover
-                Timer timer1 = new Timer();
+                timer1?.Dispose();
+                timer1 = new Timer();
                 timer1.Interval = 200; // 200 means 0,2 second
                 timer1.Tick += new EventHandler(timer1_Tick);
                 timer1.Enabled = true;
