@@ -140,9 +140,7 @@ namespace Fixed_Player
         //
         public static string UnixTimestamp()
         {
-            DateTime mdate = DateTime.Now;
-            string unixstamp = mdate.ToString("yyyyMMddhhmmss");
-            return unixstamp;
+            return DateTime.Now.ToString("yyyyMMddhhmmss");
         }
 
         private void Form1_Load(object sender, EventArgs e)
